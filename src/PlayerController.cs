@@ -60,15 +60,12 @@ public class PlayerController : MonoBehaviour
         Button destroyButtonListener = destroyButton.GetComponent<Button>();
         destroyButtonListener.onClick.AddListener(DestroyButtonProtocol);
 
-        // Start runs once, so this key is only checked on the first frame.
-        if (Input.GetKeyDown("Enter"))
+        GameTimer = new System.Timers.Timer(300);
+        GameTimer.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) =>
         {
-            GameTimer.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) =>
-            {
-                time -= 1;
-                
-            });
-        }
+            time -= 1;
+            
+        });
     }
 
     // Update is called once per frame
@@ -98,7 +95,7 @@ public class PlayerController : MonoBehaviour
 
     private void StartGame()
     {
-        GameTimer = new System.Timers.Timer(300);
+        GameTimer.Start();
         long startCode = codeList[randomNumber];
         incomingCode.text = startCode.ToString();
         chosenCode = startCode;
