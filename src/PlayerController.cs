@@ -197,6 +197,7 @@ public class PlayerController : MonoBehaviour
 
     private void DestroyShip()
     {
+        Destroy(ship1, destroyTime);
     }
 
 }

@@ -75,6 +75,25 @@ public class GameTests
     }
 
     [Fact]
+    public void RejectDestroysTheShipDestroyTimeLater()
+    {
+        var ship = player.ship1;
+        Program.Step("enter", 1);
+        Program.Step("reject", 2);
+        Program.Step("", 4.9f);
+        Assert.Contains(ship, Engine.scene);
+        Program.Step("", 5);
+        ship.transform.position = new Vector3(0, 0, 0);
+        Program.Step("", 6);
+        Program.Step("", 6.5f);
+        Assert.Equal(new Vector3(0, 0, 0), ship.transform.position);
+        Assert.DoesNotContain(ship, Engine.scene);
+        Program.Step("reject", 7);
+        Program.Step("", 10);
+        Assert.Equal(2, player.successCount + player.failureCount);
+    }
+
+    [Fact]
     public void CountdownEndsInGameOverAndTheButtonsStillScore()
     {
         Program.Step("enter", 1);
