@@ -1,5 +1,5 @@
 // A stand-in for the Unity engine: the members the game and its host call, and the engine's own
-// part (Engine) that loads a scene and runs its frames. Not Unity itself.
+// part (Engine) that runs frames; SceneManager.LoadScene loads a scene. Not Unity itself.
 using System;
 using System.Collections.Generic;
 using System.Linq;
